@@ -10,7 +10,6 @@ using System.Runtime.Remoting.Channels.Http;
 
 using SourceGrid;
 using SourceGrid.Cells;
-using SourceGrid.Cells.Controllers;
 using SourceGrid.Selection;
 using ColumnHeader = SourceGrid.Cells.ColumnHeader;
 
@@ -83,7 +82,7 @@ namespace MT4TestBuddy
                     {
                         price_updown.Visible = true;
                         price_label.Visible = false;
-                        price_label.Text = grid1[i, 2].DisplayText;
+                        price_updown.Value = (decimal)double.Parse(grid1[i, 2].DisplayText);
                     }
                 }
             }
@@ -365,6 +364,11 @@ namespace MT4TestBuddy
 
         private void type_dropdown_SelectedIndexChanged(object sender, EventArgs e)
         {
+            // A selected order keeps its price: the language switch restores the hidden dropdown's selection.
+            if (type_dropdown.Visible == false)
+            {
+                return;
+            }
             if (type_dropdown.SelectedIndex < 2)
             {
                 price_updown.Visible = false;
@@ -459,12 +463,25 @@ namespace MT4TestBuddy
 
         private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            System.Diagnostics.Process.Start("http://testbuddy.example");
+            OpenLink("http://testbuddy.example");
         }
 
         private void linkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            System.Diagnostics.Process.Start("mailto:support@testbuddy.example");
+            OpenLink("mailto:support@testbuddy.example");
+        }
+
+        private static void OpenLink(string link)
+        {
+            // Mono's shell execute stops once it has found xdg-open, so on Unix the opener is started itself.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                System.Diagnostics.Process.Start("xdg-open", link);
+            }
+            else
+            {
+                System.Diagnostics.Process.Start(link);
+            }
         }
 
         private void skipbar_button_Click(object sender, EventArgs e)
