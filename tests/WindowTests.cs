@@ -205,9 +205,10 @@ namespace MT4TestBuddy.Tests
             {
                 w.Mt4.UpdateInfo(10000, 10000, 1.2, 1.2002);
                 NumericUpDown sl = w.Find<NumericUpDown>("sl_updown");
-                w.Raise(sl, "OnDoubleClick", EventArgs.Empty);
+                TextBox box = sl.Controls.OfType<TextBox>().First();
+                w.Raise(box, "OnDoubleClick", EventArgs.Empty);
                 Assert.Equal(1.2m, w.Get(() => sl.Value));
-                w.Raise(sl, "OnDoubleClick", EventArgs.Empty);
+                w.Raise(box, "OnDoubleClick", EventArgs.Empty);
                 Assert.Equal(0m, w.Get(() => sl.Value));
             }
         }

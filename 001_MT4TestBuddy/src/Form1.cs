@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 
 using System.Runtime.Remoting;
@@ -49,6 +51,16 @@ namespace MT4TestBuddy
 
             _adapter.InfoChanged += new EventHandler(_adapter_InfoChanged);
             _adapter.OrderChanged += new EventHandler(_adapter_OrderChanged);
+
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                // Mono raises a NumericUpDown's double click on its text box only: hand it on to the box.
+                MethodInfo onDoubleClick = typeof(Control).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                foreach (NumericUpDown num in Controls.OfType<NumericUpDown>())
+                {
+                    num.Controls.OfType<TextBox>().First().DoubleClick += delegate { onDoubleClick.Invoke(num, new object[] { EventArgs.Empty }); };
+                }
+            }
         }
 
         private void Selection_SelectionChanged(object sender, RangeRegionChangedEventArgs e)

@@ -34,6 +34,13 @@ namespace MT4TestBuddy
 		{
 		}
 
+		// The window serves one instance for as long as it is open: no lease may disconnect it when the
+		// MT4 side is idle for a few minutes.
+		public override object InitializeLifetimeService()
+		{
+			return null;
+		}
+
 		public void Open(int type, double price, double lot, double sl, double tp)
 		{
 			OrderCommand c = new OrderCommand();

@@ -72,7 +72,9 @@ namespace MT4Tester
             _mutex.Lock();
             try
             {
-                for (int i = 0; i < _adapter.GetCommandCount(); i++)
+                // Mono's named mutex does not reach the window's process: clear only when there was something to read.
+                int count = _adapter.GetCommandCount();
+                for (int i = 0; i < count; i++)
                 {
                     int cmd = _adapter.GetCommand(i);
                     if (cmd == 0)
@@ -129,7 +131,10 @@ namespace MT4Tester
                         Console.WriteLine("skip to next bar");
                     }
                 }
-                _adapter.ClearCommand();
+                if (count > 0)
+                {
+                    _adapter.ClearCommand();
+                }
             }
             finally
             {
