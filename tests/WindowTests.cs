@@ -348,11 +348,10 @@ namespace MT4TestBuddy.Tests
                         w.Raise(label, "OnLinkClicked", new LinkLabelLinkClickedEventArgs(label.Links[0]));
                     }
                 }
-                for (int i = 0; i < 50 && !File.Exists(opened); i++)
+                for (int i = 0; i < 50 && (!File.Exists(opened) || File.ReadAllLines(opened).Length < 2); i++)
                 {
                     Thread.Sleep(100);
                 }
-                Thread.Sleep(500);
                 Assert.Equal(new[] { "http://testbuddy.example", "mailto:support@testbuddy.example" }, File.ReadAllLines(opened));
             }
             finally
