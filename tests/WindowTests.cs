@@ -188,7 +188,10 @@ namespace MT4TestBuddy.Tests
                 {
                     w.Do(() => w.Find<ComboBox>("type_dropdown").SelectedIndex = i);
                     Assert.Equal(i < 2, w.Visible("price_label"));
-                    Assert.Equal(i < 2 ? "Market" : w.Text("price_label"), w.Text("price_label"));
+                    if (i < 2)
+                    {
+                        Assert.Equal("Market", w.Text("price_label"));
+                    }
                     w.Click("open_button");
                     Assert.Equal(types[i], w.Mt4.GetType(i));
                     Assert.Equal(prices[i], w.Mt4.GetPrice(i), 9);
