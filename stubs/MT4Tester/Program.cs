@@ -90,7 +90,8 @@ namespace MT4Tester
                     }
                     else if (cmd == 3 || cmd == 4)
                     {
-                        Order o = _orders.Find(x => x.Ticket == _adapter.GetTicket(i));
+                        int ticket = _adapter.GetTicket(i);
+                        Order o = _orders.Find(x => x.Ticket == ticket);
                         if (o != null && cmd == 3)
                         {
                             Close(o, "close");
