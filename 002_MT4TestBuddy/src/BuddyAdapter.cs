@@ -421,7 +421,7 @@ namespace MT4TestBuddy
 		{
 			_mutex.ReleaseMutex();
 		}
-		private Mutex _mutex;
+		private static Mutex _mutex;
 	}
 
 }
