@@ -137,55 +137,48 @@ namespace MT4TestBuddy
 			// The index must be below GetCommandCount(). The reader should hold Lock() so
 			// AddCommand cannot append mid-read, then call ClearCommand() before Unlock() so no
 			// command is read twice.
-			OrderCommand c = (OrderCommand)_cmdList[index];
-			return c.cmd;
+			return _cmdList[index].cmd;
 		}
 
 		public int GetTicket(int index)
 		{
-			OrderCommand c = (OrderCommand)_cmdList[index];
-			// CloseAll and SkipToNextBar leave c.o null, so this getter and the other order
+			// CloseAll and SkipToNextBar leave the command's o null, so this getter and the other order
 			// getters throw NullReferenceException for those commands.
-			return c.o.Ticket;
+			return _cmdList[index].o.Ticket;
 		}
 
 		public int GetType(
 		    int index
 		)
 		{
-		    OrderCommand c = (OrderCommand)_cmdList[index];
-		    return c.o.Type;
+		    return _cmdList[index].o.Type;
 		}
 		public double GetPrice(
 		    int index
 		)
 		{
-		    OrderCommand c = (OrderCommand)_cmdList[index];
-		    return c.o.Price;
+		    return _cmdList[index].o.Price;
 		}
 
 		public double GetLot(
 		    int index
 		)
 		{
-		    OrderCommand c = (OrderCommand)_cmdList[index];
-		    return c.o.Lot;
+		    return _cmdList[index].o.Lot;
 		}
 
 		public double GetSL(
 		    int index
 		)
 		{
-		    OrderCommand c = (OrderCommand)_cmdList[index];
-		    return c.o.SL;
+		    return _cmdList[index].o.SL;
 		}
 
 		public double GetTP(
 		    int index
 		)
 		{
-		    OrderCommand c = (OrderCommand)_cmdList[index];
-		    return c.o.TP;
+		    return _cmdList[index].o.TP;
 		}
 
 		public void ClearCommand()

@@ -314,16 +314,16 @@ namespace MT4TestBuddy
         private void SetupNumericControl()
         {
             sl_updown.DecimalPlaces = (int)_adapter.Digits;
-            tp_updown.DecimalPlaces = (int)sl_updown.DecimalPlaces;
-            price_updown.DecimalPlaces = (int)sl_updown.DecimalPlaces;
-            highpause_updown.DecimalPlaces = (int)sl_updown.DecimalPlaces;
-            lowpause_updown.DecimalPlaces = (int)sl_updown.DecimalPlaces;
+            tp_updown.DecimalPlaces = sl_updown.DecimalPlaces;
+            price_updown.DecimalPlaces = sl_updown.DecimalPlaces;
+            highpause_updown.DecimalPlaces = sl_updown.DecimalPlaces;
+            lowpause_updown.DecimalPlaces = sl_updown.DecimalPlaces;
 
             sl_updown.Increment = (decimal)_adapter.Point;
-            tp_updown.Increment = (decimal)sl_updown.Increment;
-            price_updown.Increment = (decimal)sl_updown.Increment;
-            highpause_updown.Increment = (decimal)sl_updown.Increment;
-            lowpause_updown.Increment = (decimal)sl_updown.Increment;
+            tp_updown.Increment = sl_updown.Increment;
+            price_updown.Increment = sl_updown.Increment;
+            highpause_updown.Increment = sl_updown.Increment;
+            lowpause_updown.Increment = sl_updown.Increment;
 
             _numericSetuped = false;
         }
