@@ -250,27 +250,27 @@ namespace MT4TestBuddy
 
         private string GetTypeString(int type)
         {
-            if (type == 0)
+            if (type == MT4Code.OP_BUY)
             {
                 return "BUY";
             }
-            if (type == 1)
+            if (type == MT4Code.OP_SELL)
             {
                 return "SELL";
             }
-            if (type == 2)
+            if (type == MT4Code.OP_BUYLIMIT)
             {
                 return "BUYLIMIT";
             }
-            if (type == 3)
+            if (type == MT4Code.OP_SELLLIMIT)
             {
                 return "SELLLIMIT";
             }
-            if (type == 4)
+            if (type == MT4Code.OP_BUYSTOP)
             {
                 return "BUYSTOP";
             }
-            if (type == 5)
+            if (type == MT4Code.OP_SELLSTOP)
             {
                 return "SELLSTOP";
             }
